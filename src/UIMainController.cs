@@ -531,9 +531,8 @@ public class UIMainController : MonoBehaviour {
 		// image
 		ItemDetailModelContainer.transform.Find("ImgItem").GetComponent<Image>().sprite = Resources.Load<Sprite>( sModel.ModelImgPath);
 
-		// AddListener adds another listener on every visit, so the play button calls
-		// OnClickSelectItem once for each item viewed since the scene loaded; the first one to run
-		// changes the scene.
+		// The listener of an item viewed before is removed, so the play button chooses only this item.
+		BtnFromItemDetailModelToPlay.GetComponent<Button>().onClick.RemoveAllListeners();
 		BtnFromItemDetailModelToPlay.GetComponent<Button>().onClick.AddListener(delegate() { OnClickSelectItem(sModel); });
 
 		// switch
@@ -560,7 +559,8 @@ public class UIMainController : MonoBehaviour {
 		// image
 		ItemDetailMotionContainer.transform.Find("ImgItem").GetComponent<Image>().sprite = Resources.Load<Sprite> (sMotion.MotionImgPath);
 
-		// Adds another listener on every visit, just as for the model button.
+		// Replaces the listener, just as for the model button.
+		BtnFromItemDetailMotionToPlay.GetComponent<Button>().onClick.RemoveAllListeners();
 		BtnFromItemDetailMotionToPlay.GetComponent<Button>().onClick.AddListener(delegate() { OnClickSelectItem(sMotion); });
 
 		// switch
@@ -584,7 +584,8 @@ public class UIMainController : MonoBehaviour {
 		// image
 		ItemDetailBackgroundContainer.transform.Find("ImgItem").GetComponent<Image>().sprite = Resources.Load<Sprite>( sBg.BgImgPath);
 
-		// Adds another listener on every visit, just as for the model button.
+		// Replaces the listener, just as for the model button.
+		BtnFromItemDetailBackgroundToPlay.GetComponent<Button>().onClick.RemoveAllListeners();
 		BtnFromItemDetailBackgroundToPlay.GetComponent<Button>().onClick.AddListener(delegate() { OnClickSelectItem(sBg); });
 
 		// switch
