@@ -203,7 +203,7 @@ static class Scenes
         camera.AddComponent<CloudRecoBehaviour>();
         for (int n = 1; n <= 3; n++)
         {
-            GameObject target = Obj(null, "ImageTarget" + n, typeof(ImageTargetBehaviour), typeof(RentetecTrackableEventHandler));
+            GameObject target = Obj(null, "ImageTarget" + n, typeof(ImageTargetBehaviour), typeof(RentetecTrackableEventHandler), typeof(Renderer), typeof(Collider));
             target.GetComponent<ImageTargetBehaviour>().TrackableName = "marker" + n;
             GameObject markTop = Obj(target, "markTop");
             GameObject rotTrans = Obj(markTop, "RotTransObj");

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; }
         public static string persistentDataPath => Path.Combine(EngineHost.Storage, "Android", "data", EngineHost.AppId, "files");
 
-        public static void LoadLevel(string name) => EngineHost.pendingScene = name;
+        public static void LoadLevel(string name) => EngineHost.pendingScenes.Enqueue(name);
         public static AsyncOperation LoadLevelAsync(string name) => EngineHost.LoadAsync(name);
         public static void OpenURL(string url) => EngineHost.Print("[url] " + url);
 

@@ -25,7 +25,7 @@ namespace UnityEngine
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static bool building;
-        internal static string pendingScene;
+        internal static readonly Queue<string> pendingScenes = new Queue<string>();
         internal static long frame;
         internal static double time;
 
@@ -37,7 +37,7 @@ namespace UnityEngine
             CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
             roots.Clear(); destroyQueue.Clear(); scenes.Clear(); assets.Clear(); routines.Clear(); loads.Clear();
-            pendingScene = null; frame = 0; time = 0;
+            pendingScenes.Clear(); frame = 0; time = 0;
             Application.loadedLevelName = "";
             Storage = storage.TrimEnd('/');
             Out = output;
@@ -64,15 +64,18 @@ namespace UnityEngine
 
         public static void LoadScene(string name)
         {
-            pendingScene = name;
+            pendingScenes.Enqueue(name);
             FlushLoad();
         }
 
+        /// <summary>Loads each scene asked for since the last frame, in turn.</summary>
         static void FlushLoad()
         {
-            if (pendingScene == null) return;
-            string name = pendingScene;
-            pendingScene = null;
+            while (pendingScenes.Count > 0) Load(pendingScenes.Dequeue());
+        }
+
+        static void Load(string name)
+        {
             foreach (GameObject g in roots.Where(r => !r.keep).ToList()) DestroyNow(g);
             Application.loadedLevelName = name;
             Print("[scene] " + name);
@@ -113,7 +116,7 @@ namespace UnityEngine
                     op.progress = 1f;
                     op.isDone = true;
                     loads.Remove(op);
-                    pendingScene = op.sceneName;
+                    pendingScenes.Enqueue(op.sceneName);
                 }
             }
             foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
