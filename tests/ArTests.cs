@@ -5,14 +5,7 @@ using Xunit;
 
 public class ArTests
 {
-    static Session Ar(params string[] before)
-    {
-        var s = new Session();
-        s.Do("OnClick");
-        s.Do(before);
-        s.Do("OnClickMainAR");
-        return s;
-    }
+    static Session Ar(params string[] before) => Session.FromMenu(before.Append("OnClickMainAR").ToArray());
 
     static RotTransController Controller(Session s, int n) => s.Get<RotTransController>("ImageTarget" + n + "/markTop/RotTransObj");
     static Transform ModelTop(Session s, int n) => s.Obj("ImageTarget" + n + "/markTop/RotTransObj/modelTop").transform;

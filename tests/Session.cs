@@ -20,6 +20,15 @@ public sealed class Session : IDisposable
         Program.Start(scene, output, Storage);
     }
 
+    /// <summary>Starts on the title, taps it, then runs the commands in the top menu.</summary>
+    public static Session FromMenu(params string[] commands)
+    {
+        var s = new Session();
+        s.Do("OnClick");
+        s.Do(commands);
+        return s;
+    }
+
     /// <summary>Runs the commands; returns what they printed.</summary>
     public string Do(params string[] commands)
     {

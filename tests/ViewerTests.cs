@@ -7,18 +7,10 @@ using Xunit;
 
 public class ViewerTests
 {
-    static Session Chosen(params string[] commands)
-    {
-        var s = new Session();
-        s.Do("OnClick");
-        s.Do(commands);
-        return s;
-    }
-
     [Fact]
     public void ChosenMotionDancesWithItsModelAndMusic()
     {
-        using var s = Chosen("OnClickItemList", "OnClickItemTab 1", "tap ItemMotionNode 2");
+        using var s = Session.FromMenu("OnClickItemList", "OnClickItemTab 1", "tap ItemMotionNode 2");
         string shown = s.Do("click BtnFromItemDetailMotionToPlay");
         Assert.Equal(2, s.Gs.selectedItem.sModel.ModelId);
         GameObject model = s.Obj("RotTransObj/modelTop/model_pref");
@@ -40,7 +32,7 @@ public class ViewerTests
     [InlineData(1, 1, "OnClickMainNomal")]
     public void MissingHalfOfThePairIsFilledIn(int model, int motion, params string[] commands)
     {
-        using var s = Chosen(commands);
+        using var s = Session.FromMenu(commands);
         Assert.Equal((model, motion), (s.Gs.selectedItem.sModel.ModelId, s.Gs.selectedItem.sMotion.MotionId));
         Assert.Equal("model" + motion, s.Get<Animator>("model_pref").runtimeAnimatorController.name);
         Assert.Equal("Sounds/sound" + motion + "/sound", EngineHost.PathOf(s.Sound.clip));
@@ -49,7 +41,7 @@ public class ViewerTests
     [Fact]
     public void BackgroundShowsInMainOnlyAndSubPlaysWithoutIt()
     {
-        using var s = Chosen("OnClickItemList", "OnClickItemTab 2", "tap ItemBackgroundNode 3", "click BtnFromItemDetailBackgroundToPlay");
+        using var s = Session.FromMenu("OnClickItemList", "OnClickItemTab 2", "tap ItemBackgroundNode 3", "click BtnFromItemDetailBackgroundToPlay");
         Assert.Equal("Images/ItemBackground/background_03", EngineHost.PathOf(s.Get<SpriteRenderer>("backgroundTop").sprite));
         Assert.Contains("[music] play Sounds/sound1/sound", s.Do("OnClickMainCamera"));
         Assert.Equal("sub", Application.loadedLevelName);

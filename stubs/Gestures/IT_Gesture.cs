@@ -4,9 +4,8 @@ using UnityEngine;
 
 public class DragInfo
 {
-    public Vector2 pos;
     public Vector2 delta;
-    public DragInfo(Vector2 pos, Vector2 delta) { this.pos = pos; this.delta = delta; }
+    public DragInfo(Vector2 delta) { this.delta = delta; }
 }
 
 public class PinchInfo
@@ -33,7 +32,7 @@ public class IT_Gesture : MonoBehaviour
         if (Input.touchCount == 1)
         {
             Touch t = Input.GetTouch(0);
-            if (t.phase == TouchPhase.Moved) onDraggingE?.Invoke(new DragInfo(t.position, t.deltaPosition));
+            if (t.phase == TouchPhase.Moved) onDraggingE?.Invoke(new DragInfo(t.deltaPosition));
         }
         else if (Input.touchCount == 2)
         {
@@ -43,7 +42,7 @@ public class IT_Gesture : MonoBehaviour
             float before = (a.position - a.deltaPosition - (b.position - b.deltaPosition)).magnitude;
             if (distance != before) onPinchE?.Invoke(new PinchInfo(distance - before));
             bool together = a.deltaPosition.x * b.deltaPosition.x + a.deltaPosition.y * b.deltaPosition.y > 0;
-            if (together) onMFDraggingE?.Invoke(new DragInfo((a.position + b.position) / 2, (a.deltaPosition + b.deltaPosition) / 2));
+            if (together) onMFDraggingE?.Invoke(new DragInfo((a.deltaPosition + b.deltaPosition) / 2));
         }
     }
 }

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
@@ -31,7 +31,7 @@ namespace UnityEngine
         }
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { Small }
 
     public static class Handheld
     {
@@ -87,7 +87,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -116,10 +115,10 @@ namespace UnityEngine
                 {
                     Vector2 delta = was ? wanted[i] - touches[i].position : Vector2.zero;
                     TouchPhase phase = !was ? TouchPhase.Began : delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
-                    next.Add(new Touch { fingerId = i, position = wanted[i], deltaPosition = delta, phase = phase });
+                    next.Add(new Touch { position = wanted[i], deltaPosition = delta, phase = phase });
                 }
                 else if (was)
-                    next.Add(new Touch { fingerId = i, position = touches[i].position, phase = TouchPhase.Ended });
+                    next.Add(new Touch { position = touches[i].position, phase = TouchPhase.Ended });
             }
             touches = next;
             wheelNow = wheel;

@@ -104,7 +104,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToList())
             {
                 if (r.owner.destroyed) routines.Remove(r);
-                else if (!r.done && frame >= r.dueFrame && time >= r.dueTime - 1e-9 && (r.waitOn == null || r.waitOn.done)) Step(r);
+                else if (!r.done && frame >= r.dueFrame && time >= r.dueTime - 1e-9) Step(r);
             }
             routines.RemoveAll(r => r.done);
             foreach (Behaviour b in Live().ToList()) if (b.running && b.started) Send(b, "LateUpdate");
@@ -199,7 +199,6 @@ namespace UnityEngine
             public long dueFrame;
             public double dueTime;
             public bool done;
-            public Routine waitOn;
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
@@ -207,7 +206,7 @@ namespace UnityEngine
             var r = new Routine { owner = owner, body = body };
             routines.Add(r);
             Step(r);
-            return new Coroutine { routine = r };
+            return new Coroutine();
         }
 
         /// <summary>Runs a coroutine to its next yield: null and WaitForEndOfFrame resume next frame.</summary>
@@ -220,9 +219,7 @@ namespace UnityEngine
             catch (Exception e) { r.done = true; Error(r.owner.GetType().Name + " coroutine", e); return; }
             r.dueFrame = frame + 1;
             r.dueTime = 0;
-            r.waitOn = null;
             if (r.body.Current is WaitForSeconds w) r.dueTime = time + w.seconds;
-            else if (r.body.Current is Coroutine c) r.waitOn = c.routine;
         }
 
         // ---- Instantiate ----
@@ -244,7 +241,6 @@ namespace UnityEngine
             g.tag = source.tag;
             g.transform.localPosition = source.transform.localPosition;
             g.transform.localRotation = source.transform.localRotation;
-            g.transform.localScale = source.transform.localScale;
             if (parent != null) { roots.Remove(g); g.transform.parentT = parent; parent.children.Add(g.transform); }
             map[source] = g;
             map[source.transform] = g.transform;
@@ -301,7 +297,7 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { internal EngineHost.Routine routine; }
+    public sealed class Coroutine : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {

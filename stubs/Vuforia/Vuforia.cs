@@ -12,7 +12,7 @@ namespace Vuforia
 
     public abstract class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
         readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
         public string TrackableName = "";
@@ -43,7 +43,7 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+        public enum FocusMode { FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO }
 
         public static CameraDevice Instance { get; } = new CameraDevice();
 
