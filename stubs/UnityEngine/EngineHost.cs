@@ -114,7 +114,6 @@ namespace UnityEngine
                 if (op.allowSceneActivation && op.progress >= 0.9f)
                 {
                     op.progress = 1f;
-                    op.isDone = true;
                     loads.Remove(op);
                     pendingScenes.Enqueue(op.sceneName);
                 }
@@ -146,7 +145,7 @@ namespace UnityEngine
             if (building || b.destroyed) return;
             bool live = b.go.activeInHierarchy;
             if (live && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
-            bool run = live && b.enabled && !b.destroyed;
+            bool run = live && b.enabled;
             if (run && !b.running) { b.running = true; Send(b, "OnEnable"); }
             else if (!run && b.running) { b.running = false; Send(b, "OnDisable"); }
         }
@@ -173,19 +172,13 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 List<GameObject> tree = g.Tree().ToList();
-                foreach (Behaviour b in tree.SelectMany(x => x.components.OfType<Behaviour>()))
+                foreach (Behaviour b in tree.SelectMany(x => x.components.OfType<Behaviour>()).Where(b => b.running))
                 {
-                    if (b.running) { b.running = false; Send(b, "OnDisable"); }
-                    if (b.awoken) Send(b, "OnDestroy");
+                    b.running = false;
+                    Send(b, "OnDisable");
                 }
                 foreach (GameObject x in tree) { x.destroyed = true; foreach (Component c in x.components) c.destroyed = true; }
                 if (g.transform.parentT is null) roots.Remove(g); else g.transform.parentT.children.Remove(g.transform);
-            }
-            else if (o is Component c)
-            {
-                if (c is Behaviour b && b.running) { b.running = false; Send(b, "OnDisable"); }
-                c.destroyed = true;
-                c.go.components.Remove(c);
             }
             else o.destroyed = true;
         }
@@ -279,12 +272,6 @@ namespace UnityEngine
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map), i);
                 return copy;
             }
-            if (v is IList list && v.GetType().IsGenericType)
-            {
-                var copy = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object item in list) copy.Add(CopyValue(item, map));
-                return copy;
-            }
             if (v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate))
             {
                 object copy = ShallowCopy(v);
@@ -310,6 +297,5 @@ namespace UnityEngine
         internal string sceneName;
         public bool allowSceneActivation = true;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
