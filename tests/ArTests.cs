@@ -125,7 +125,9 @@ public class ArTests
         s.Do("OnClick");
         string shown = s.Do("OnClickMainAR", "wait 1");
         Assert.True(shown.IndexOf("[focus] FOCUS_MODE_TRIGGERAUTO") < shown.IndexOf("[focus] FOCUS_MODE_CONTINUOUSAUTO"));
-        s.Do("marker 2 found", "touch 100 100", "touch 100 160", "release");
+        s.Do("marker 2 found", "touch 100 100", "touch 250 100", "release");
+        Assert.NotEqual(0f, ModelTop(s, 2).rotation.eulerAngles.y, 1);
+        s.Do("touch 100 100", "touch 100 160", "release");
         Assert.NotEqual(90f, ModelTop(s, 2).rotation.eulerAngles.x, 0);
         float camera = s.Obj("ARCamera").transform.localPosition.z;
         s.Do("touch 100 100 200 100", "touch 0 100 300 100", "release");

@@ -57,6 +57,8 @@ namespace UnityEngine
             {
                 double m02 = 2.0 * (x * z + w * y), m22 = 1 - 2.0 * (x * x + y * y);
                 double ex = Math.Atan2(2.0 * (w * x - y * z), Math.Sqrt(m02 * m02 + m22 * m22));
+                // Where x reads ±90, y and z turn about one axis: Unity puts the whole turn in y, z = 0.
+                if (Deg(ex) % 180 == 90) return new Vector3(Deg(ex), Deg(Math.Atan2(2.0 * (w * y - x * z), 1 - 2.0 * (y * y + z * z))), 0);
                 double ey = Math.Atan2(m02, m22);
                 double ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
                 return new Vector3(Deg(ex), Deg(ey), Deg(ez));
