@@ -126,11 +126,11 @@ public class UIMainController : MonoBehaviour {
 			LoadEndFlg = false;
 		}
 
-		// Retried every frame until the shared controller reports isSetup; LoadEndFlg is still set
-		// on frames where nothing was built, so StopActivityIndicator can run repeatedly.
+		// Retried every frame until the shared controller reports isSetup; LoadEndFlg is set only
+		// once the lists were built.
 		if (!isSetup) {
 			initialize();
-			LoadEndFlg = true;
+			LoadEndFlg = isSetup;
 		}
 	}
 

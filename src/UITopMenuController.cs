@@ -100,7 +100,7 @@ public class UITopMenuController : MonoBehaviour {
 		}
 		if (!isSetup) {
 			initialize();		
-			LoadEndFlg = true;
+			LoadEndFlg = isSetup;
 		}
 	}
 
@@ -624,6 +624,7 @@ public class UITopMenuController : MonoBehaviour {
 			WebViewObject webViewObject = InfoListContainer.gameObject.GetComponentInChildren<WebViewObject>();
 			if (webViewObject != null){
        			webViewObject.SetVisibility(false);
+				webViewObject.gameObject.SetActive(false);
 				Destroy(webViewObject.gameObject);
   				System.GC.Collect();  
   				Resources.UnloadUnusedAssets ();
@@ -636,6 +637,7 @@ public class UITopMenuController : MonoBehaviour {
 			WebViewObject webViewObject = PresentContainer.gameObject.GetComponentInChildren<WebViewObject>();
 			if (webViewObject != null){
        			webViewObject.SetVisibility(false);
+				webViewObject.gameObject.SetActive(false);
 				Destroy(webViewObject.gameObject);
   				System.GC.Collect();  
   				Resources.UnloadUnusedAssets ();
@@ -646,6 +648,7 @@ public class UITopMenuController : MonoBehaviour {
 			WebViewObject webViewObject = WebViewContainer.gameObject.GetComponentInChildren<WebViewObject>();
 			if (webViewObject != null){
        			webViewObject.SetVisibility(false);
+				webViewObject.gameObject.SetActive(false);
 				Destroy(webViewObject.gameObject);
   				System.GC.Collect();  
   				Resources.UnloadUnusedAssets ();

@@ -22,6 +22,8 @@ public class captureCtrl : MonoBehaviour
 	// This coroutine saves the screenshot, waits for it to be saved and then registers it with the media scanner.
 	IEnumerator CaptureScreenCoroutine()
 	{
+		// Kept for the scan, since a later capture overwrites the field during the wait.
+		string fileName = temporaryScreenshotFilename;
 		// Hide the GUI when we save the screenshot.
 		targetCanvas.GetComponent<CanvasGroup>().alpha = 0;
 		
@@ -40,6 +42,7 @@ public class captureCtrl : MonoBehaviour
 					} else if (Directory.Exists (sdpath + "/DCIM/Camera/")) {
 						Application.CaptureScreenshot ("../../../../DCIM/Camera/" + temporaryScreenshotFilename);
 					} else {
+						Directory.CreateDirectory (sdpath + "/DCIM/RentetecAR/");
 						Application.CaptureScreenshot ("../../../../DCIM/RentetecAR/" + temporaryScreenshotFilename);
 					}
 				}
@@ -49,7 +52,7 @@ public class captureCtrl : MonoBehaviour
 			// asking the scanner to index it.
 			yield return new WaitForSeconds(1f);
 			
-			ScanMedia(temporaryScreenshotFilename);
+			ScanMedia(fileName);
 		}
 		
 		// Show the GUI when we're done.

@@ -27,7 +27,8 @@ public class lightCtrl : MonoBehaviour {
 	/// both.
 	/// </summary>
 	void gsCheck(){
-		gs = GameObject.Find("GameSystemController").GetComponent<GameSystemController>();
+		GameObject gsObj = GameObject.Find("GameSystemController");
+		if (gsObj != null) gs = gsObj.GetComponent<GameSystemController>();
 		
 		if(gs != null){
 			lctrl = GameObject.Find("Directional Light").GetComponent<Light>();

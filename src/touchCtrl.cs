@@ -37,7 +37,8 @@ public class touchCtrl : MonoBehaviour {
 		transY = targetP.localPosition.y;
 		transZ = targetP.localPosition.z;
 	
-		gsCtrl = GameObject.Find("GameSystemController").GetComponent<GameSystemController>();
+		GameObject gsObj = GameObject.Find("GameSystemController");
+		if (gsObj != null) gsCtrl = gsObj.GetComponent<GameSystemController>();
 
 			camtraOld = camtra.localPosition;
 
@@ -64,7 +65,8 @@ public class touchCtrl : MonoBehaviour {
 		
 	
 		if (gsCtrl == null) {
-			gsCtrl = GameObject.Find("GameSystemController").GetComponent<GameSystemController>();
+			GameObject gsObj = GameObject.Find("GameSystemController");
+			if (gsObj != null) gsCtrl = gsObj.GetComponent<GameSystemController>();
 		}
 		if (gsCtrl != null && Application.loadedLevelName == "sub_ar" ) {
 			// A BOARD marker frame tilts the marker root 90° about X; any other frame resets it.

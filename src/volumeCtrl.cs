@@ -23,7 +23,8 @@ public class volumeCtrl : MonoBehaviour {
 	}
 	
 	void gsCheck(){
-		gs = GameObject.Find("GameSystemController").GetComponent<GameSystemController>();
+		GameObject gsObj = GameObject.Find("GameSystemController");
+		if (gsObj != null) gs = gsObj.GetComponent<GameSystemController>();
 		
 		if(gs != null){
 			vctrl = GameObject.Find("soundTop").GetComponent<AudioSource>();

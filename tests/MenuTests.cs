@@ -124,6 +124,8 @@ public class MenuTests
         string url = "http://arapp.example//ar_app/" + page;
         Assert.Contains("[web] show " + url + " margins 25,200,25,25", s.Do(button));
         Assert.Equal(url, s.Obj(container).GetComponentInChildren<WebViewObject>().url);
+        s.Do(button);
+        Assert.Equal(url, s.Obj(container).GetComponentInChildren<WebViewObject>().url);
         Assert.Contains("[web] hide " + url, s.Do(button == "OnClickInfoList" ? "OnClickPresent" : "OnClickInfoList"));
         s.Do("OnClickClose");
         Assert.Empty(s.Obj(container).GetComponentsInChildren<WebViewObject>(true));

@@ -157,8 +157,7 @@ public class ViewerTests
         Assert.Contains("[scan] " + s.Storage + "/DCIM/Camera/screenshot", s.Do("CaptureScreen"));
         Directory.Delete(Path.Combine(s.Storage, "DCIM/Camera"), true);
         string shown = s.Do("CaptureScreen");
-        Assert.DoesNotContain("[screenshot]", shown);
-        Assert.Contains("/DCIM/RentetecAR/screenshot", shown);
+        Assert.Contains("[scan] " + Directory.GetFiles(Path.Combine(s.Storage, "DCIM/RentetecAR")).Single(), shown);
     }
 
     [Fact]
