@@ -1,4 +1,4 @@
-// The AR scene sub_ar: markers start, pause, swap and resume their dances (issue 4).
+// The AR scene sub_ar: markers start, pause, swap and resume their dances.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The title screen and the top menu (issue 2).
+// The title screen and the top menu.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The viewer scenes main and sub (issue 3).
+// The viewer scenes main and sub.
 using System.IO;
 using System.Linq;
 using UnityEngine;
