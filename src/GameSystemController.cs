@@ -62,170 +62,170 @@ public class GameSystemController : MonoBehaviour
 		MyUser = new DataUser(selUserId, selUserName);
 		
 		MyModelList = new List<DataItemModel>();
-		int ItemModelIdItemModel = 0;
-		string ItemModelNameItemModel = null;
-		string ItemModelAuthorItemModel = null;
-		string ModelModelPathItemModel = null;
-		string ModelPreviewImgPathItemModel = null;
-		string ModelPreviewImgPathListItemModel = null;
-		int ModelRelatedMotionIdItemModel = 0;
+		int modelId = 0;
+		string modelName = null;
+		string modelArtist = null;
+		string modelPath = null;
+		string modelImgPath = null;
+		string modelImgThumbnailPath = null;
+		int modelRelatedMotionId = 0;
 		
-		ItemModelIdItemModel = 1;
-		ItemModelNameItemModel = "SNOW RENTETEC 2016";
-		ItemModelAuthorItemModel = "Author01";
-		ModelModelPathItemModel = "Models/model1/model_pref";
-		ModelPreviewImgPathItemModel = "Images/ItemModel/snow_big";
-		ModelPreviewImgPathListItemModel = "Images/ItemModel/snow_list";
+		modelId = 1;
+		modelName = "SNOW RENTETEC 2016";
+		modelArtist = "Author01";
+		modelPath = "Models/model1/model_pref";
+		modelImgPath = "Images/ItemModel/snow_big";
+		modelImgThumbnailPath = "Images/ItemModel/snow_list";
 		// Each model names the motion loaded with it when only one of the pair is chosen; the ids
 		// must match an entry in MyMotionList.
-		ModelRelatedMotionIdItemModel = 1;
+		modelRelatedMotionId = 1;
 		MyModelList.Add(new DataItemModel(
-			ItemModelIdItemModel,
-			ItemModelNameItemModel, ItemModelAuthorItemModel,
-			ModelModelPathItemModel, ModelPreviewImgPathItemModel, ModelPreviewImgPathListItemModel,
-			ModelRelatedMotionIdItemModel));
+			modelId,
+			modelName, modelArtist,
+			modelPath, modelImgPath, modelImgThumbnailPath,
+			modelRelatedMotionId));
 
-		ItemModelIdItemModel = 2;
-		ItemModelNameItemModel = "マジカルミライ2015";
-		ItemModelAuthorItemModel = "Author01";
-		ModelModelPathItemModel = "Models/model2/model_pref";
-		ModelPreviewImgPathItemModel = "Images/ItemModel/magical_big";
-		ModelPreviewImgPathListItemModel = "Images/ItemModel/magical_list";
-		ModelRelatedMotionIdItemModel = 2;
+		modelId = 2;
+		modelName = "マジカルミライ2015";
+		modelArtist = "Author01";
+		modelPath = "Models/model2/model_pref";
+		modelImgPath = "Images/ItemModel/magical_big";
+		modelImgThumbnailPath = "Images/ItemModel/magical_list";
+		modelRelatedMotionId = 2;
 		MyModelList.Add(new DataItemModel(
-			ItemModelIdItemModel,
-			ItemModelNameItemModel, ItemModelAuthorItemModel,
-			ModelModelPathItemModel, ModelPreviewImgPathItemModel, ModelPreviewImgPathListItemModel,
-			ModelRelatedMotionIdItemModel));
+			modelId,
+			modelName, modelArtist,
+			modelPath, modelImgPath, modelImgThumbnailPath,
+			modelRelatedMotionId));
 
-		ItemModelIdItemModel = 3;
-		ItemModelNameItemModel = "SNOW RENTETEC 2011";
-		ItemModelAuthorItemModel = "Author02";
-		ModelModelPathItemModel = "Models/model3/model_pref";
-		ModelPreviewImgPathItemModel = "Images/ItemModel/sky_big";
-		ModelPreviewImgPathListItemModel = "Images/ItemModel/sky_list";
-		ModelRelatedMotionIdItemModel = 3;
+		modelId = 3;
+		modelName = "SNOW RENTETEC 2011";
+		modelArtist = "Author02";
+		modelPath = "Models/model3/model_pref";
+		modelImgPath = "Images/ItemModel/sky_big";
+		modelImgThumbnailPath = "Images/ItemModel/sky_list";
+		modelRelatedMotionId = 3;
 		MyModelList.Add(new DataItemModel(
-			ItemModelIdItemModel,
-			ItemModelNameItemModel, ItemModelAuthorItemModel,
-			ModelModelPathItemModel, ModelPreviewImgPathItemModel, ModelPreviewImgPathListItemModel,
-			ModelRelatedMotionIdItemModel));
+			modelId,
+			modelName, modelArtist,
+			modelPath, modelImgPath, modelImgThumbnailPath,
+			modelRelatedMotionId));
 
 		MyMotionList = new List<DataItemMotion>();
-		int ItemMotionIdItemMotion = 0;
-		string ItemMotionNameItemMotion = null;
-		string ItemMotionAuthorItemMotion = null;
-		string MotionCharaNameItemMotion = null;
-		string MotionPathItemMotion = null;
-		string MotionAnimationStateItemMotion = null;
-		string MotionFacePathItemMotion = null;
-		string MotionPreviewImgPathItemMotion = null;
-		string MotionPreviewImgPathListItemMotion = null;
-		int MotionRelatedModelIdItemMotion = 0;
-		string MusicMusicNameItemMotion = null;
-		string MusicAuthorItemMotion = null;
-		string MusicPathItemMotion = null;
+		int motionId = 0;
+		string motionName = null;
+		string motionArtist = null;
+		string motionDancer = null;
+		string motionPath = null;
+		string motionStateName = null;
+		string motionFacePath = null;
+		string motionImgPath = null;
+		string motionImgThumbnailPath = null;
+		int motionRelatedModelId = 0;
+		string musicName = null;
+		string musicArtist = null;
+		string musicPath = null;
 		
-		ItemMotionIdItemMotion = 1;
-		ItemMotionNameItemMotion = "SNOW RENTETEC 2016";
-		ItemMotionAuthorItemMotion = "Author03";
-		MotionCharaNameItemMotion = "Author04";
-		MotionPathItemMotion = "Motions/motion1/model1";
+		motionId = 1;
+		motionName = "SNOW RENTETEC 2016";
+		motionArtist = "Author03";
+		motionDancer = "Author04";
+		motionPath = "Motions/motion1/model1";
 		// Must match a state name in the animator controller loaded from MotionPath.
-		MotionAnimationStateItemMotion = "Base Layer.motion1";
-		MotionFacePathItemMotion = "Motions/motion1/motion1.anim";
-		MotionPreviewImgPathItemMotion = "Images/ItemMotion/motion_big";
-		MotionPreviewImgPathListItemMotion = "Images/ItemMotion/motion_list";
+		motionStateName = "Base Layer.motion1";
+		motionFacePath = "Motions/motion1/motion1.anim";
+		motionImgPath = "Images/ItemMotion/motion_big";
+		motionImgThumbnailPath = "Images/ItemMotion/motion_list";
 		// Motion points back to its model id so a model can be filled in from a motion pick.
-		MotionRelatedModelIdItemMotion = 1;
-		MusicMusicNameItemMotion = "雪がとける前に";
-		MusicAuthorItemMotion = "doriko";
-		MusicPathItemMotion = "Sounds/sound1/sound";
+		motionRelatedModelId = 1;
+		musicName = "雪がとける前に";
+		musicArtist = "doriko";
+		musicPath = "Sounds/sound1/sound";
 		MyMotionList.Add(new DataItemMotion(
-			ItemMotionIdItemMotion,
-			ItemMotionNameItemMotion, ItemMotionAuthorItemMotion,
-			MotionCharaNameItemMotion, MotionPathItemMotion, MotionFacePathItemMotion, MotionAnimationStateItemMotion,
-			MotionPreviewImgPathItemMotion, MotionPreviewImgPathListItemMotion,
-			MotionRelatedModelIdItemMotion, MusicMusicNameItemMotion, MusicAuthorItemMotion, MusicPathItemMotion));
+			motionId,
+			motionName, motionArtist,
+			motionDancer, motionPath, motionFacePath, motionStateName,
+			motionImgPath, motionImgThumbnailPath,
+			motionRelatedModelId, musicName, musicArtist, musicPath));
 
-		ItemMotionIdItemMotion = 2;
-		ItemMotionNameItemMotion = "マジカルミライ2015";
-		ItemMotionAuthorItemMotion = "Author03";
-		MotionCharaNameItemMotion = "Author04";
-		MotionPathItemMotion = "Motions/motion2/model2";
-		MotionAnimationStateItemMotion = "Base Layer.motion2";
-		MotionFacePathItemMotion = "Motions/motion2/motion2.anim";
-		MotionPreviewImgPathItemMotion = "Images/ItemMotion/motion_big";
-		MotionPreviewImgPathListItemMotion = "Images/ItemMotion/motion_list";
-		MotionRelatedModelIdItemMotion = 2;
-		MusicMusicNameItemMotion = "Hand in Hand";
-		MusicAuthorItemMotion = "kz(livetune)";
-		MusicPathItemMotion = "Sounds/sound2/sound";
+		motionId = 2;
+		motionName = "マジカルミライ2015";
+		motionArtist = "Author03";
+		motionDancer = "Author04";
+		motionPath = "Motions/motion2/model2";
+		motionStateName = "Base Layer.motion2";
+		motionFacePath = "Motions/motion2/motion2.anim";
+		motionImgPath = "Images/ItemMotion/motion_big";
+		motionImgThumbnailPath = "Images/ItemMotion/motion_list";
+		motionRelatedModelId = 2;
+		musicName = "Hand in Hand";
+		musicArtist = "kz(livetune)";
+		musicPath = "Sounds/sound2/sound";
 		MyMotionList.Add(new DataItemMotion(
-			ItemMotionIdItemMotion,
-			ItemMotionNameItemMotion, ItemMotionAuthorItemMotion,
-			MotionCharaNameItemMotion, MotionPathItemMotion, MotionFacePathItemMotion, MotionAnimationStateItemMotion,
-			MotionPreviewImgPathItemMotion, MotionPreviewImgPathListItemMotion,
-			MotionRelatedModelIdItemMotion, MusicMusicNameItemMotion, MusicAuthorItemMotion, MusicPathItemMotion));
+			motionId,
+			motionName, motionArtist,
+			motionDancer, motionPath, motionFacePath, motionStateName,
+			motionImgPath, motionImgThumbnailPath,
+			motionRelatedModelId, musicName, musicArtist, musicPath));
 		
-		ItemMotionIdItemMotion = 3;
-		ItemMotionNameItemMotion = "SNOW RENTETEC 2011";
-		ItemMotionAuthorItemMotion = "Author03";
-		MotionCharaNameItemMotion = "Author05";
-		MotionPathItemMotion = "Motions/motion3/model3";
-		MotionAnimationStateItemMotion = "Base Layer.motion3";
-		MotionFacePathItemMotion = "Motions/motion3/motion3.anim";
-		MotionPreviewImgPathItemMotion = "Images/ItemMotion/motion_big";
-		MotionPreviewImgPathListItemMotion = "Images/ItemMotion/motion_list";
-		MotionRelatedModelIdItemMotion = 3;
-		MusicMusicNameItemMotion = "ステラ";
-		MusicAuthorItemMotion = "骨盤P";
-		MusicPathItemMotion = "Sounds/sound3/sound";
+		motionId = 3;
+		motionName = "SNOW RENTETEC 2011";
+		motionArtist = "Author03";
+		motionDancer = "Author05";
+		motionPath = "Motions/motion3/model3";
+		motionStateName = "Base Layer.motion3";
+		motionFacePath = "Motions/motion3/motion3.anim";
+		motionImgPath = "Images/ItemMotion/motion_big";
+		motionImgThumbnailPath = "Images/ItemMotion/motion_list";
+		motionRelatedModelId = 3;
+		musicName = "ステラ";
+		musicArtist = "骨盤P";
+		musicPath = "Sounds/sound3/sound";
 		MyMotionList.Add(new DataItemMotion(
-			ItemMotionIdItemMotion,
-			ItemMotionNameItemMotion, ItemMotionAuthorItemMotion,
-			MotionCharaNameItemMotion, MotionPathItemMotion, MotionFacePathItemMotion, MotionAnimationStateItemMotion,
-			MotionPreviewImgPathItemMotion, MotionPreviewImgPathListItemMotion,
-			MotionRelatedModelIdItemMotion, MusicMusicNameItemMotion, MusicAuthorItemMotion, MusicPathItemMotion));
+			motionId,
+			motionName, motionArtist,
+			motionDancer, motionPath, motionFacePath, motionStateName,
+			motionImgPath, motionImgThumbnailPath,
+			motionRelatedModelId, musicName, musicArtist, musicPath));
 
 
 		MyBackgroundList = new List<DataItemBackground>();
-		int ItemBackgroundIdItemBackground = 0;
-		string ItemBackgroundNameItemBackground = null;
-		string ItemBackgroundAuthorItemBackground = null;
-		string BgPreviewImgPathItemBackground = null;
+		int bgId = 0;
+		string bgName = null;
+		string bgArtist = null;
+		string bgImgPath = null;
 		
-		ItemBackgroundIdItemBackground = 1;
-		ItemBackgroundNameItemBackground = "とうもろこし畑";
-		ItemBackgroundAuthorItemBackground = "Author06";
-		BgPreviewImgPathItemBackground = "Images/ItemBackground/background_01";
+		bgId = 1;
+		bgName = "とうもろこし畑";
+		bgArtist = "Author06";
+		bgImgPath = "Images/ItemBackground/background_01";
 		MyBackgroundList.Add(new DataItemBackground(
-			ItemBackgroundIdItemBackground, ItemBackgroundNameItemBackground, ItemBackgroundAuthorItemBackground,
-			BgPreviewImgPathItemBackground));
+			bgId, bgName, bgArtist,
+			bgImgPath));
 
-		ItemBackgroundIdItemBackground = 2;
-		ItemBackgroundNameItemBackground = "海上の風景";
-		ItemBackgroundAuthorItemBackground = "Author06";
-		BgPreviewImgPathItemBackground = "Images/ItemBackground/background_02";
+		bgId = 2;
+		bgName = "海上の風景";
+		bgArtist = "Author06";
+		bgImgPath = "Images/ItemBackground/background_02";
 		MyBackgroundList.Add(new DataItemBackground(
-			ItemBackgroundIdItemBackground, ItemBackgroundNameItemBackground, ItemBackgroundAuthorItemBackground,
-			BgPreviewImgPathItemBackground));
+			bgId, bgName, bgArtist,
+			bgImgPath));
 		
-		ItemBackgroundIdItemBackground = 3;
-		ItemBackgroundNameItemBackground = "空への階段";
-		ItemBackgroundAuthorItemBackground = "Author06";
-		BgPreviewImgPathItemBackground = "Images/ItemBackground/background_03";
+		bgId = 3;
+		bgName = "空への階段";
+		bgArtist = "Author06";
+		bgImgPath = "Images/ItemBackground/background_03";
 		MyBackgroundList.Add(new DataItemBackground(
-			ItemBackgroundIdItemBackground, ItemBackgroundNameItemBackground, ItemBackgroundAuthorItemBackground,
-			BgPreviewImgPathItemBackground));
+			bgId, bgName, bgArtist,
+			bgImgPath));
 		
-		ItemBackgroundIdItemBackground = 4;
-		ItemBackgroundNameItemBackground = "新緑";
-		ItemBackgroundAuthorItemBackground = "Author06";
-		BgPreviewImgPathItemBackground = "Images/ItemBackground/background_04";
+		bgId = 4;
+		bgName = "新緑";
+		bgArtist = "Author06";
+		bgImgPath = "Images/ItemBackground/background_04";
 		MyBackgroundList.Add(new DataItemBackground(
-			ItemBackgroundIdItemBackground, ItemBackgroundNameItemBackground, ItemBackgroundAuthorItemBackground,
-			BgPreviewImgPathItemBackground));
+			bgId, bgName, bgArtist,
+			bgImgPath));
 
 
 		// GetFloat returns 0 for a missing key, so any stored value below 1 is treated as unset
