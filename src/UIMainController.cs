@@ -96,10 +96,10 @@ public class UIMainController : MonoBehaviour {
 		ShowMarker ();
 
 		// Close WebViewObj
-		GameObject WebViewObject = GameObject.Find ("WebViewObject");
+		GameObject webViewObjectObj = GameObject.Find ("WebViewObject");
 		WebViewObject webViewObj = null;
-		if (WebViewObject != null) {
-			webViewObj = WebViewObject.GetComponent<WebViewObject> ();
+		if (webViewObjectObj != null) {
+			webViewObj = webViewObjectObj.GetComponent<WebViewObject> ();
 		}
 		// The web view from an earlier scene is hidden before it is destroyed, and unused assets
 		// are released afterwards to free its memory.
@@ -166,13 +166,13 @@ public class UIMainController : MonoBehaviour {
 					root.transform.Find("ItemNodeCenterContainer").gameObject.transform.Find("ItemArtist").gameObject.transform.Find("Text").GetComponent<Text>().text = "制作:" + sModel.ModelArtist;
 
 					// ボタン
-					DataItemModel work1 = sModel;
+					DataItemModel selectedModel = sModel;
 					// The item is copied to a local so that each listener captures its own item.
 					EventTrigger trigger = root.AddComponent<EventTrigger>();
 					trigger.triggers = new System.Collections.Generic.List<EventTrigger.Entry>(); 
 					EventTrigger.Entry entry = new EventTrigger.Entry();
 					entry.eventID = EventTriggerType.PointerDown;
-					entry.callback.AddListener ((x) => OnClickItemDetailModel(work1));
+					entry.callback.AddListener ((x) => OnClickItemDetailModel(selectedModel));
 					trigger.triggers.Add (entry);
 
 					// content
@@ -209,12 +209,12 @@ public class UIMainController : MonoBehaviour {
 					root.transform.Find("ItemNodeCenterContainer").gameObject.transform.Find("ItemDancer").gameObject.transform.Find("Text").GetComponent<Text>().text = "振り付け:" + sMotion.MotionDancer;
 
 					// The item is copied to a local so that each listener captures its own item.
-					DataItemMotion work1 = sMotion;
+					DataItemMotion selectedMotion = sMotion;
 					EventTrigger trigger = root.AddComponent<EventTrigger>();
 					trigger.triggers = new System.Collections.Generic.List<EventTrigger.Entry>(); 
 					EventTrigger.Entry entry = new EventTrigger.Entry();
 					entry.eventID = EventTriggerType.PointerDown;
-					entry.callback.AddListener ((x) => OnClickItemDetailMotion(work1));
+					entry.callback.AddListener ((x) => OnClickItemDetailMotion(selectedMotion));
 					trigger.triggers.Add (entry);
 
 					// content
@@ -246,12 +246,12 @@ public class UIMainController : MonoBehaviour {
 					root.transform.Find("ItemNodeCenterContainer").gameObject.transform.Find("ItemArtist").gameObject.transform.Find("Text").GetComponent<Text>().text = "制作:" + sBg.BgArtist;
 
 					// The item is copied to a local so that each listener captures its own item.
-					DataItemBackground work1 = sBg;
+					DataItemBackground selectedBg = sBg;
 					EventTrigger trigger = root.AddComponent<EventTrigger>();
 					trigger.triggers = new System.Collections.Generic.List<EventTrigger.Entry>(); 
 					EventTrigger.Entry entry = new EventTrigger.Entry();
 					entry.eventID = EventTriggerType.PointerDown;
-					entry.callback.AddListener ((x) => OnClickItemDetailBackground(work1));
+					entry.callback.AddListener ((x) => OnClickItemDetailBackground(selectedBg));
 					trigger.triggers.Add (entry);
 
 					root.name = "ItemBackgroundNode";
@@ -426,8 +426,7 @@ public class UIMainController : MonoBehaviour {
 		SwitchActiveContainer (ItemListContainer, true);
 		CloseAllItemTab ();
 		// initialize TAB
-		int tabNo = 0;
-		tabNo = PlayerPrefs.GetInt ("lastTabNo");
+		int tabNo = PlayerPrefs.GetInt ("lastTabNo");
 		SwitchActiveItemTab (tabNo, true);
 	}
 
