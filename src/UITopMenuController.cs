@@ -93,8 +93,8 @@ public class UITopMenuController : MonoBehaviour {
 		if (LoadEndFlg) {
 			Handheld.StopActivityIndicator();
 			LoadEndFlg = false;
-			int sceneChenged = PlayerPrefs.GetInt("FromTitle");
-			if (sceneChenged == 1) {
+			int fromTitle = PlayerPrefs.GetInt("FromTitle");
+			if (fromTitle == 1) {
 				PlayerPrefs.SetInt("FromTitle", 0);
 			}
 		}
