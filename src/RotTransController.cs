@@ -125,10 +125,10 @@ public class RotTransController : MonoBehaviour {
 				itemNode.gameObject.GetComponent<MMD4MecanimModel>().animList[0].animFile = aFile;
 				itemNode.gameObject.GetComponent<MMD4MecanimModel>().animList[0].animatorStateName = gsCtrl.selectedItem.sMotion.MotionStateName;
 				
-				Transform itemNodeRectTransform = itemNode.GetComponent<Transform>();
-				Transform itemContentRectTransform = this.gameObject.transform.Find("modelTop").GetComponent<Transform>();
+				Transform itemNodeTransform = itemNode.GetComponent<Transform>();
+				Transform modelTopTransform = this.gameObject.transform.Find("modelTop").GetComponent<Transform>();
 				// false keeps the prefab's local position and scale relative to the marker.
-				itemNodeRectTransform.SetParent(itemContentRectTransform, false);
+				itemNodeTransform.SetParent(modelTopTransform, false);
 
 				targetSoundObj = soundTop;
 				targetMotionObj = itemNode;
