@@ -5,7 +5,7 @@ public class FadeCtrl : MonoBehaviour {
 	
 	private FadeCtrl fadeinout;
 	
-	Image tx;
+	Image fadeImage;
 	public float FadeTimeMax = 0.100f;
 	public int fadeDir = -1;
 	public float fadealpha = 1.0f;
@@ -14,7 +14,7 @@ public class FadeCtrl : MonoBehaviour {
 	void Start () {
 		// Requires an object named "Fade" with an Image in the scene; starts fully opaque and
 		// fades in.
-		tx = GameObject.Find("Fade").GetComponent<Image>();
+		fadeImage = GameObject.Find("Fade").GetComponent<Image>();
 		fadealpha = 1.0f;
 		fadeIn ();
 	}
@@ -37,6 +37,6 @@ public class FadeCtrl : MonoBehaviour {
 		// FadeTimeMax would divide by zero.
 		fadealpha += fadeDir * (1f/FadeTimeMax) * Time.deltaTime;
 		fadealpha = Mathf.Clamp01(fadealpha);
-		tx.color = new Color(tx.color.r, tx.color.g, tx.color.b, fadealpha);
+		fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, fadealpha);
 	}
 }
