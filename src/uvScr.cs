@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class uvScr : MonoBehaviour {
 	
-	private float ypos;
+	private float xpos;
 	
 	public float scrSpeed = 0.01f;
 	public float tubeAdd = 0.01f;
@@ -14,20 +14,20 @@ public class uvScr : MonoBehaviour {
 	{
 		
 		_material = gameObject.GetComponent<Renderer>().material;
-		ypos = 0.0f;
+		xpos = 0.0f;
 		tubeAddAll = 0.0f;
 	}
 	
 	void Update()
 	{
-		Vector2 uv = new Vector2(ypos,0);
+		Vector2 uv = new Vector2(xpos,0);
 		_material.SetTextureOffset("_MainTex", uv);
 		
 		// With scrSpeed 0.01 the offset repeats every 100 frames.
-		ypos -= scrSpeed;
+		xpos -= scrSpeed;
 		// Wraps the offset back into (-1, 0] so it never grows without bound.
-		if(ypos < -1.0f){
-			ypos++;
+		if(xpos < -1.0f){
+			xpos++;
 		}
 	}
 }
