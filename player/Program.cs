@@ -43,19 +43,19 @@ public static class Program
         {
             switch (w[0])
             {
-                case "wait": frames = (int)Math.Round(F(w[1]) * EngineHost.FrameRate); break;
+                case "wait": frames = (int)Math.Round(Float(w[1]) * EngineHost.FrameRate); break;
                 case "touch":
-                    Input.SetFingers(Enumerable.Range(0, (w.Length - 1) / 2).Select(i => new Vector2(F(w[1 + 2 * i]), F(w[2 + 2 * i]))));
+                    Input.SetFingers(Enumerable.Range(0, (w.Length - 1) / 2).Select(i => new Vector2(Float(w[1 + 2 * i]), Float(w[2 + 2 * i]))));
                     break;
                 case "release": Input.SetFingers(new Vector2[0]); break;
-                case "scroll": Input.SetScroll(F(w[1])); break;
+                case "scroll": Input.SetScroll(Float(w[1])); break;
                 case "marker": Marker(int.Parse(w[1]), w[2] == "found"); break;
                 case "tap":
                     bool numbered = w.Length > 2 && int.TryParse(w.Last(), out int n);
                     Tap(Name(w, numbered ? 1 : 0), numbered ? int.Parse(w.Last()) : 1);
                     break;
                 case "click": Click(Name(w, 0)); break;
-                case "slider": Find(Name(w, 1)).GetComponent<Slider>().value = F(w.Last()); break;
+                case "slider": Find(Name(w, 1)).GetComponent<Slider>().value = Float(w.Last()); break;
                 case "show": Show.Print(Find(Name(w, 0))); frames = 0; break;
                 default: Call(w[0], w.Skip(1).Select(int.Parse).ToArray()); break;
             }
@@ -70,7 +70,7 @@ public static class Program
     /// <summary>The object name: the words after the command, less the last `skip` of them.</summary>
     static string Name(string[] w, int skip) => string.Join(" ", w.Skip(1).Take(w.Length - 1 - skip));
 
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     /// <summary>A scene object by name or path, active ones first.</summary>
     public static GameObject Find(string name)
